@@ -1,0 +1,33 @@
+namespace OEMEdit
+{
+    using System.Runtime.InteropServices;
+    using System.Windows;
+
+    /// <summary>
+    /// Interaction logic for About.xaml
+    /// </summary>
+    public partial class About
+    {
+        internal const int GWL_STYLE = -16,
+                           WS_SYSMENU = 0x00080000;
+
+        [DllImport("user32.dll", SetLastError = true)]
+        internal static extern int GetWindowLong(System.IntPtr hWnd,
+                                                 int nIndex);
+
+        [DllImport("user32.dll")]
+        internal static extern int SetWindowLong(System.IntPtr hWnd,
+                                                 int nIndex,
+                                                 int dwNewLong);
+
+        public About()
+        {
+            this.InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}
