@@ -1,7 +1,9 @@
 namespace OEMEdit
 {
+    using System.Reflection;
     using System.Runtime.InteropServices;
     using System.Windows;
+    using System.Windows.Interop;
 
     /// <summary>
     /// Interaction logic for About.xaml
@@ -27,7 +29,12 @@ namespace OEMEdit
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            var hwnd_ = new WindowInteropHelper(this).Handle;
+            SetWindowLong(hwnd_, GWL_STYLE, GetWindowLong(hwnd_, GWL_STYLE) & ~WS_SYSMENU);
 
+            var version_ = Assembly.GetExecutingAssembly().GetName().Version;
+            this.version_mainBlock.Text = "Version " + version_.ToString(2);
+            this.version_releaseBlock.Text = "Release " + version_;
         }
     }
 }

@@ -220,6 +220,14 @@ namespace OEMEdit
             }
         }
 
+        // Opens the About window over this one; it closes with its owner.
+        private void aboutBtn_Click(object sender, RoutedEventArgs e)
+        {
+            var about_ = new About();
+            about_.Owner = this;
+            about_.Show();
+        }
+
         private void cancelBtn_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
