@@ -58,7 +58,10 @@ namespace OEMEdit
             opener_.InitialDirectory = "%windir%\\System32";
             opener_.Multiselect = false;
             opener_.ShowDialog(this);
-            this.logoTBox.Text = opener_.FileName;
+            if(opener_.FileName.Length > 0)
+            {
+                this.logoTBox.Text = opener_.FileName;
+            }
         }
 
         private void saveBtn_Click(object sender, RoutedEventArgs e)
@@ -142,19 +145,19 @@ namespace OEMEdit
         // string to base64
         internal string _64(object i)
         {
-            return Convert.ToBase64String(Encoding.ASCII.GetBytes((string)i));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes((string)i));
         }
 
         // base64 to string
         internal string d64(string i)
         {
-            return Encoding.ASCII.GetString(Convert.FromBase64String(i));
+            return Encoding.UTF8.GetString(Convert.FromBase64String(i));
         }
 
         // Returns string of value in OEMInfo registry RPath
         internal string _g(string value)
         {
-            if(Registry.GetValue(Res.RPath, value, "ONF").ToString().Length > 0)
+            if(Registry.GetValue(Res.RPath, value, "ONF")?.ToString().Length > 0)
             {
                 return (string)Registry.GetValue(Res.RPath, value, "ONF");
             }
@@ -214,6 +217,14 @@ namespace OEMEdit
                     this.DUMP(ex);
                     MessageBox.Show("Please make sure no other programs are using the selected file.",
                         "Could not access file",
+                        MessageBoxButton.OK,
+                        MessageBoxImage.Hand);
+                }
+                catch(Exception ex) when (ex is FormatException || ex is ArgumentNullException)
+                {
+                    this.DUMP(ex);
+                    MessageBox.Show("The selected file is not a valid OEM Information File.",
+                        "Could not read file",
                         MessageBoxButton.OK,
                         MessageBoxImage.Hand);
                 }
