@@ -128,12 +128,12 @@ namespace OEMEdit
         {
             using (var _w = new StreamWriter(".oem"))
             {
-                _w.WriteLine(this._64(this._g("Logo")));
-                _w.WriteLine(this._64(this._g("Manufacturer")));
-                _w.WriteLine(this._64(this._g("Model")));
-                _w.WriteLine(this._64(this._g("SupportHours")));
-                _w.WriteLine(this._64(this._g("SupportPhone")));
-                _w.WriteLine(this._64(this._g("SupportURL")));
+                _w.WriteLine(this.ToBase64(this._g("Logo")));
+                _w.WriteLine(this.ToBase64(this._g("Manufacturer")));
+                _w.WriteLine(this.ToBase64(this._g("Model")));
+                _w.WriteLine(this.ToBase64(this._g("SupportHours")));
+                _w.WriteLine(this.ToBase64(this._g("SupportPhone")));
+                _w.WriteLine(this.ToBase64(this._g("SupportURL")));
 
                 _w.Close();
                 _w.Dispose();
@@ -143,15 +143,15 @@ namespace OEMEdit
         }
 
         // string to base64
-        internal string _64(object i)
+        internal string ToBase64(string text)
         {
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes((string)i));
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
         }
 
         // base64 to string
-        internal string d64(string i)
+        internal string FromBase64(string base64)
         {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(i));
+            return Encoding.UTF8.GetString(Convert.FromBase64String(base64));
         }
 
         // Returns string of value in OEMInfo registry RPath
@@ -194,7 +194,7 @@ namespace OEMEdit
                         string[] _d = new string[6];
                         for(int i = 1; i <= 6; i++)
                         {
-                            _d[i - 1] = this.d64(_r.ReadLine());
+                            _d[i - 1] = this.FromBase64(_r.ReadLine());
                         }
                         // index 0 == logo
                         // 1 = manufacturer
