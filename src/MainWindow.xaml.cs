@@ -128,12 +128,12 @@ namespace OEMEdit
         {
             using (var _w = new StreamWriter(".oem"))
             {
-                _w.WriteLine(this.ToBase64(this._g("Logo")));
-                _w.WriteLine(this.ToBase64(this._g("Manufacturer")));
-                _w.WriteLine(this.ToBase64(this._g("Model")));
-                _w.WriteLine(this.ToBase64(this._g("SupportHours")));
-                _w.WriteLine(this.ToBase64(this._g("SupportPhone")));
-                _w.WriteLine(this.ToBase64(this._g("SupportURL")));
+                _w.WriteLine(this.ToBase64(this.GetOemValue("Logo")));
+                _w.WriteLine(this.ToBase64(this.GetOemValue("Manufacturer")));
+                _w.WriteLine(this.ToBase64(this.GetOemValue("Model")));
+                _w.WriteLine(this.ToBase64(this.GetOemValue("SupportHours")));
+                _w.WriteLine(this.ToBase64(this.GetOemValue("SupportPhone")));
+                _w.WriteLine(this.ToBase64(this.GetOemValue("SupportURL")));
 
                 _w.Close();
                 _w.Dispose();
@@ -155,7 +155,7 @@ namespace OEMEdit
         }
 
         // Returns string of value in OEMInfo registry RPath
-        internal string _g(string value)
+        internal string GetOemValue(string value)
         {
             if(Registry.GetValue(Res.RPath, value, "ONF")?.ToString().Length > 0)
             {
