@@ -66,10 +66,10 @@ namespace OEMEdit
 
         private void saveBtn_Click(object sender, RoutedEventArgs e)
         {
-            var _invs = 0;
+            var invalidCount = 0;
             if (!File.Exists(this.logoTBox.Text) && this.logoTBox.Text.Length > 0)
             {
-                _invs++;
+                invalidCount++;
             }
             else
             {
@@ -78,7 +78,7 @@ namespace OEMEdit
 
             if (this.manufTBox.Text.Length <= 0)
             {
-                _invs++;
+                invalidCount++;
             }
             else
             {
@@ -87,14 +87,14 @@ namespace OEMEdit
 
             if (this.modelTBox.Text.Length <= 0)
             {
-                _invs++;
+                invalidCount++;
             }
             else
             {
                 Registry.SetValue(Res.RPath, "Model", this.modelTBox.Text);
             }
 
-            if(_invs > 0)
+            if(invalidCount > 0)
             {
                 MessageBox.Show("The input was either invalid or missing for OEM Logo (not required),  Manufacturer, or System Model.",
                     "Error Occured",
@@ -126,17 +126,17 @@ namespace OEMEdit
         // Writes current settings from the OEMInfo registry RPath to a .oem file.
         private void backupBtn_Click(object sender, RoutedEventArgs e)
         {
-            using (var _w = new StreamWriter(".oem"))
+            using (var writer = new StreamWriter(".oem"))
             {
-                _w.WriteLine(this.ToBase64(this.GetOemValue("Logo")));
-                _w.WriteLine(this.ToBase64(this.GetOemValue("Manufacturer")));
-                _w.WriteLine(this.ToBase64(this.GetOemValue("Model")));
-                _w.WriteLine(this.ToBase64(this.GetOemValue("SupportHours")));
-                _w.WriteLine(this.ToBase64(this.GetOemValue("SupportPhone")));
-                _w.WriteLine(this.ToBase64(this.GetOemValue("SupportURL")));
+                writer.WriteLine(this.ToBase64(this.GetOemValue("Logo")));
+                writer.WriteLine(this.ToBase64(this.GetOemValue("Manufacturer")));
+                writer.WriteLine(this.ToBase64(this.GetOemValue("Model")));
+                writer.WriteLine(this.ToBase64(this.GetOemValue("SupportHours")));
+                writer.WriteLine(this.ToBase64(this.GetOemValue("SupportPhone")));
+                writer.WriteLine(this.ToBase64(this.GetOemValue("SupportURL")));
 
-                _w.Close();
-                _w.Dispose();
+                writer.Close();
+                writer.Dispose();
             }
 
             this.WriteTBox("Wrote file.", Colors.Green);
@@ -155,11 +155,11 @@ namespace OEMEdit
         }
 
         // Returns string of value in OEMInfo registry RPath
-        internal string GetOemValue(string value)
+        internal string GetOemValue(string valueName)
         {
-            if(Registry.GetValue(Res.RPath, value, "ONF")?.ToString().Length > 0)
+            if(Registry.GetValue(Res.RPath, valueName, "ONF")?.ToString().Length > 0)
             {
-                return (string)Registry.GetValue(Res.RPath, value, "ONF");
+                return (string)Registry.GetValue(Res.RPath, valueName, "ONF");
             }
 
             return "ONF";
@@ -169,11 +169,11 @@ namespace OEMEdit
         internal void DUMP(System.Exception ex)
         {
             var dateTime = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture);
-            using (var _w = new StreamWriter($"{dateTime}.dmp"))
+            using (var writer = new StreamWriter($"{dateTime}.dmp"))
             {
-                _w.WriteLine(ex.Message);
-                _w.WriteLine(ex.Source);
-                _w.WriteLine(ex.HelpLink);
+                writer.WriteLine(ex.Message);
+                writer.WriteLine(ex.Source);
+                writer.WriteLine(ex.HelpLink);
             }
         }
 
@@ -189,12 +189,12 @@ namespace OEMEdit
             {
                 try
                 {
-                    using(var _r = new StreamReader(opener_.OpenFile()))
+                    using(var reader = new StreamReader(opener_.OpenFile()))
                     {
-                        string[] _d = new string[6];
+                        string[] values = new string[6];
                         for(int i = 1; i <= 6; i++)
                         {
-                            _d[i - 1] = this.FromBase64(_r.ReadLine());
+                            values[i - 1] = this.FromBase64(reader.ReadLine());
                         }
                         // index 0 == logo
                         // 1 = manufacturer
@@ -202,12 +202,12 @@ namespace OEMEdit
                         // 3 = support hours
                         // 4 = support phone number
                         // 5 = support web page
-                        this.logoTBox.Text = _d[0] == "ONF" ? "" : _d[0];
-                        this.manufTBox.Text = _d[1];
-                        this.modelTBox.Text = _d[2];
-                        this.supportTBox.Text = _d[3] == "ONF" ? "" : _d[3];
-                        this.phoneTBox.Text = _d[4] == "ONF" ? "" : _d[4];
-                        this.webTBox.Text = _d[5] == "ONF" ? "" : _d[5];
+                        this.logoTBox.Text = values[0] == "ONF" ? "" : values[0];
+                        this.manufTBox.Text = values[1];
+                        this.modelTBox.Text = values[2];
+                        this.supportTBox.Text = values[3] == "ONF" ? "" : values[3];
+                        this.phoneTBox.Text = values[4] == "ONF" ? "" : values[4];
+                        this.webTBox.Text = values[5] == "ONF" ? "" : values[5];
 
                         this.WriteTBox("Loaded file.", Colors.Green);
                     }
