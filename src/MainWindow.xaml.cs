@@ -166,7 +166,7 @@ namespace OEMEdit
         }
 
         // Dump Contents of normal exceptions
-        internal void DUMP(System.Exception ex)
+        internal void DUMP(Exception ex)
         {
             var dateTime = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture);
             using (var writer = new StreamWriter($"{dateTime}.dmp"))
@@ -250,7 +250,7 @@ namespace OEMEdit
             this.WriteTBox(text, Colors.Black);
         }
 
-        internal void WriteTBox(string text, System.Windows.Media.Color color)
+        internal void WriteTBox(string text, Color color)
         {
             this.ClearTBox();
             this.debugTBox.Text = text;
